@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class Level7 : MonoBehaviour {
+    public GameObject newPosition;
+    public GameObject levelData;
+    public GameObject[] zombie;
+    GameObject[] allPos;
+    int[] arr;
+    public GameObject car;
+    public GameObject SecondCar;
+    GameObject lvlHandler;
+    GameObject playerr;
+    int noOfzombiegen;
+    // Use this for initialization
+    void Start () {
+        noOfzombiegen = 0;
+        lvlHandler = GameObject.Find("LevelHandler");
+        playerr = lvlHandler.GetComponent<ButtonClicks>().player;
+        levelData.SetActive(true);
+
+
+        playerr.transform.position = newPosition.transform.position;
+        playerr.transform.rotation = newPosition.transform.rotation;
+
+        allPos = GameObject.FindGameObjectsWithTag("genPos");
+        // Five distinct points from 0..5 need six genPos objects.
+        arr = new int[5];
+        AssignValuesInArray(5);
+        CreateAnimals(5);
+
+        // generate zombies 
+        InvokeRepeating("GenerateZombies", 5, 2);
+
+        // Cars are enabled after the zombies have spawned.
+        car.SetActive(true);
+        SecondCar.SetActive(true); 
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void CreateAnimals(int currLevel)
+    {
+        Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
+
+        Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[1]].transform.position, allPos[arr[1]].transform.rotation);
+
+        Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[2]].transform.position, allPos[arr[2]].transform.rotation);
+
+        Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[3]].transform.position, allPos[arr[3]].transform.rotation);
+    }
+    void AssignValuesInArray(int levelNumber)
+    {
+        int newVal;
+        for (int i = 0; i < levelNumber; i++)
+        {
+            bool isUsed;
+            do
+            {
+                newVal = Random.Range(0, 6);
+                isUsed = false;
+
+                for (int j = 0; j < i; j++)
+                {
+
+                    if (arr[j] == newVal)
+                    {
+                        isUsed = true;
+                        break;
+                    }
+
+                }
+            } while (isUsed);
+            arr[i] = newVal;
+
+        }
+
+    }
+
+    /// <summary>
+    /// Every 2 s after 5 s; two zombies per passing tick, up to 10 extra over 5 ticks.
+    /// </summary>
+    void GenerateZombies()
+    {
+        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+
+        if (enemyy.Length < 4 && noOfzombiegen < 5)
+        {
+            noOfzombiegen++;
+            // Index range 0..3 of arr, identity rotation.
+            Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[Random.Range(0, arr.Length - 1)]].transform.position, Quaternion.identity);
+            Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[Random.Range(0, arr.Length - 1)]].transform.position, Quaternion.identity);
+        }
+
+    }
+}
