@@ -142,14 +142,12 @@ public class FPSController : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the raw input in direction, then shapes a copy: (0.5,0,0) has length 0.5 and becomes
-    /// 0.25 long; (3,0,4) has length 5, is capped at 1 and stays 1.
+    /// Shapes the input, then stores it in direction turned by the character's yaw, level in world
+    /// space: (0.5,0,0) has length 0.5 and becomes 0.25 long; (3,0,4) has length 5, is capped at 1
+    /// and stays 1.
     /// </summary>
     public void Move(Vector3 directionVector)
     {
-        //Sets the direction vector
-        direction = directionVector;
-
         //Scales the input vector
         if (directionVector != Vector3.zero)
         {
@@ -178,6 +176,8 @@ public class FPSController : MonoBehaviour
         r.z = 0;
 		q.eulerAngles = r;
 
+        //Sets the direction vector
+        direction = q * directionVector;
 
     }
 

@@ -43,7 +43,7 @@ public class ZombieLevelController : MonoBehaviour {
 
 	/// <summary>
 	/// Fills the first levelNumber slots of arr with distinct spawn indices, redrawing whenever a
-	/// value already appears in arr.
+	/// value already appears in the slots filled so far.
 	/// </summary>
 	void AssignValuesInArray(int levelNumber){
 		int j;
@@ -51,7 +51,7 @@ public class ZombieLevelController : MonoBehaviour {
 			// Integer Random.Range excludes the maximum, so j is 0 to 7.
 			j = Random.Range (0, 8);
 			bool matched = false;
-			for (int k = 0; k < levelNumber; k++) {	
+			for (int k = 0; k < i; k++) {	
 				if (arr [k] == j) {
 					matched = true;
 					break;
