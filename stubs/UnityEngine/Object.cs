@@ -198,7 +198,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Host.Log("exception in " + GetType().Name + "." + message + ": " + e.InnerException);
+                Host.Log("exception in " + GetType().Name + "." + message + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
         }
 
