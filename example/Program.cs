@@ -125,8 +125,9 @@ public static class Program
         v.AppendLine($" | level {PlayerPrefs.GetInt("SelectedLevel", 1)}: {GameplayScene.LevelObject.GetComponent<ScriptEnabler>().missionText.text}");
         v.AppendLine("shown: " + string.Join(", ", shown.Where(g => g.activeInHierarchy).Select(g => g.name)) + $"; {Host.boxes.Count} GUI boxes");
         Transform p = b.player.transform;
-        float yaw = p.rotation.eulerAngles.y;
-        v.AppendLine($"player {p.position} yaw {yaw:0} pitch {Signed(-p.rotation.eulerAngles.x):0} | speed {b.player.GetComponent<moveCamera>().movementSpeed} | health {b.player.GetComponent<PlayerHealth>().healthValue:0.##}");
+        Vector3 view = p.rotation.eulerAngles;
+        float yaw = view.y;
+        v.AppendLine($"player {p.position} yaw {yaw:0} pitch {Signed(-view.x):0} | speed {b.player.GetComponent<moveCamera>().movementSpeed} | health {b.player.GetComponent<PlayerHealth>().healthValue:0.##}");
         foreach (GameObject g in Host.Scene.Where(g => g.activeInHierarchy))
         {
             Vector3 d = g.transform.position - p.position;

@@ -189,9 +189,16 @@ namespace UnityEngine
             awoken = live = started = false;
         }
 
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
+        /// <summary>Calls the script's method of that name, private too; the lookup is kept per class.</summary>
         internal void Send(string message)
         {
-            MethodInfo m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (!messages.TryGetValue((GetType(), message), out MethodInfo m))
+            {
+                m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                messages[(GetType(), message)] = m;
+            }
             try
             {
                 m?.Invoke(this, null);
