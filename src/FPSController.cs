@@ -73,6 +73,7 @@ public class FPSController : MonoBehaviour
     [HideInInspector]
     public Vector3 positionDif;
     private Vector3 lastRotation;
+    private Vector3 lastPosition;
 
     private Vector3 localCameraPositionTemp;
     private Quaternion localCameraRotationTemp;
@@ -250,7 +251,8 @@ public class FPSController : MonoBehaviour
         // so crossing 0/360 gives jumps like 1 - 359 = -358.
         rotationDif = FPSCamera.transform.rotation.eulerAngles - lastRotation;
         
-        positionDif = FPSCamera.transform.localPosition - positionDif;
+        positionDif = FPSCamera.transform.localPosition - lastPosition;
+        lastPosition = FPSCamera.transform.localPosition;
         lastRotation = FPSCamera.transform.rotation.eulerAngles;
     }
 

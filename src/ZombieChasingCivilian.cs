@@ -166,7 +166,7 @@ public class ZombieChasingCivilian : MonoBehaviour
                 {
                     civilianChasingspeed = civilianChasingspeed + 0.2f * Time.deltaTime;
                     GetComponent<Animation>().CrossFade(runAnimationName);
-                    agent.Resume(); agent.speed =2;
+                    agent.Resume(); agent.speed =civilianChasingspeed;
                 }
             }
         }

@@ -341,6 +341,14 @@ public class GameTests
         Assert.Null(GameObject.Find("Hand"));
         Assert.Null(GameObject.Find("AimText"));
         Assert.Single(Host.boxes);
+        FPSController fps = Player.GetComponent<FPSController>();
+        fps.FPSCamera.transform.localPosition += new Vector3(0, 0, 1);
+        Run("wait 0.02");
+        Near(new Vector3(0, 0, 1), fps.positionDif);
+        Run("wait 0.02");
+        Near(Vector3.zero, fps.positionDif);
+        Run("wait 0.02");
+        Near(Vector3.zero, fps.positionDif);
     }
 
     [Fact]
