@@ -43,7 +43,7 @@ public class Level1 : MonoBehaviour {
     /// <summary>
     /// Spawns four random ground zombies at the first four picked points.
     /// </summary>
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -55,13 +55,13 @@ public class Level1 : MonoBehaviour {
 
     }
     /// <summary>
-    /// Picks levelNumber distinct indices in 0..5 by retrying duplicates; levelNumber above 6 would
+    /// Picks count distinct indices in 0..5 by retrying duplicates; count above 6 would
     /// loop forever.
     /// </summary>
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -94,8 +94,8 @@ public class Level1 : MonoBehaviour {
     {
         // 2 units along world x and 1 along world z from the player, at an integer height of
         // 3..12.
-        Vector3 ver3yup = new Vector3(playerr.transform.position.x+2, Random.Range(3, 13), playerr.transform.position.z + 1);
+        Vector3 spawnPosition = new Vector3(playerr.transform.position.x+2, Random.Range(3, 13), playerr.transform.position.z + 1);
         // Needs at least six prefabs in zombie.
-        Instantiate(zombie[5], ver3yup, Quaternion.identity);
+        Instantiate(zombie[5], spawnPosition, Quaternion.identity);
     }
 }

@@ -47,7 +47,7 @@ public class Level2 : MonoBehaviour {
 	}
 
   
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -59,12 +59,12 @@ public class Level2 : MonoBehaviour {
 
     }
     /// <summary>
-    /// Distinct indices in 0..5 by retry; needs six genPos and levelNumber of 6 or less.
+    /// Distinct indices in 0..5 by retry; needs six genPos and count of 6 or less.
     /// </summary>
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -92,16 +92,16 @@ public class Level2 : MonoBehaviour {
 
     void Flyy()
     {
-        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
         // Spawns only while 3 or fewer Enemy-tagged objects exist, and at most 3 in total; the
         // timer keeps firing after the cap.
-        if (enemyy.Length <= 3 && noOfFlyEnemyGenerated<3)
+        if (enemies.Length <= 3 && noOfFlyEnemyGenerated<3)
         {
             noOfFlyEnemyGenerated++;
             // Offset along world x and z from the player, height 3..12.
-            Vector3 ver3yup = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
-            Instantiate(flyZombie, ver3yup, Quaternion.identity);
+            Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
+            Instantiate(flyZombie, spawnPosition, Quaternion.identity);
         }
     }
 }

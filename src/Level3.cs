@@ -60,7 +60,7 @@ public class Level3 : MonoBehaviour {
     void Update () {
 	
 	}
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -74,10 +74,10 @@ public class Level3 : MonoBehaviour {
     /// <summary>
     /// Draws from 0..6, so seven genPos objects are needed.
     /// </summary>
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -105,15 +105,15 @@ public class Level3 : MonoBehaviour {
 
     void Flyy()
     {
-        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
         // The counter is never reset, so the cap of 4 spans every enable of this script.
-        if (enemyy.Length <= 3 && noOfFlyEnemyGenerated < 4)
+        if (enemies.Length <= 3 && noOfFlyEnemyGenerated < 4)
         {
             noOfFlyEnemyGenerated++;
-            Vector3 ver3yup = new Vector3(player.transform.position.x + 2, Random.Range(3, 13), player.transform.position.z + 1);
+            Vector3 spawnPosition = new Vector3(player.transform.position.x + 2, Random.Range(3, 13), player.transform.position.z + 1);
 
-            Instantiate(flyZombie, ver3yup, Quaternion.identity);
+            Instantiate(flyZombie, spawnPosition, Quaternion.identity);
         }
     }
 }

@@ -45,7 +45,7 @@ public class Level4 : MonoBehaviour {
     /// Fixed layout: the civilian at the second point and zombie[1]..zombie[5] elsewhere; zombie[0]
     /// is left for Flyy. Needs six prefabs.
     /// </summary>
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[1], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -59,10 +59,10 @@ public class Level4 : MonoBehaviour {
 
         Instantiate(zombie[5], allPos[arr[5]].transform.position, allPos[arr[5]].transform.rotation);
     }
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -90,14 +90,14 @@ public class Level4 : MonoBehaviour {
 
     void Flyy()
     {
-        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
         // Strictly fewer than 3 enemies, at most 4 flying spawns, every 6 s after a 10 s delay.
-        if (enemyy.Length < 3 && noOfzombiegen<4)
+        if (enemies.Length < 3 && noOfzombiegen<4)
         {
             noOfzombiegen++;
-            Vector3 ver3yup = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
-            Instantiate(zombie[0], ver3yup, Quaternion.identity);
+            Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
+            Instantiate(zombie[0], spawnPosition, Quaternion.identity);
         }
     }
 }

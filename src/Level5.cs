@@ -37,7 +37,7 @@ public class Level5 : MonoBehaviour {
 	
 	}
 
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[Random.Range(0,zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -47,10 +47,10 @@ public class Level5 : MonoBehaviour {
 
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[3]].transform.position, allPos[arr[3]].transform.rotation);
     }
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -80,9 +80,9 @@ public class Level5 : MonoBehaviour {
     /// </summary>
     void GenerateZombies()
     {
-        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        if (enemyy.Length < 4 && noOfzombiegen<4)
+        if (enemies.Length < 4 && noOfzombiegen<4)
         {
             noOfzombiegen++;
             // The int overload excludes arr.Length - 1, so only arr[0]..arr[3] are chosen.

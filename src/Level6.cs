@@ -36,7 +36,7 @@ public class Level6 : MonoBehaviour {
 	
 	}
 
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -46,10 +46,10 @@ public class Level6 : MonoBehaviour {
 
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[3]].transform.position, allPos[arr[3]].transform.rotation);
     }
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -79,9 +79,9 @@ public class Level6 : MonoBehaviour {
     /// </summary>
     void GenerateZombies()
     {
-        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        if (enemyy.Length < 4 && noOfzombiegen < 5)
+        if (enemies.Length < 4 && noOfzombiegen < 5)
         {
             noOfzombiegen++;
             // Gives 2..5, so a flying zombie appears on 1 tick in 4.
@@ -89,8 +89,8 @@ public class Level6 : MonoBehaviour {
 
             if (ee == 3)
             {
-                Vector3 ver3yup = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
-                Instantiate(flyZombie, ver3yup, Quaternion.identity);
+                Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
+                Instantiate(flyZombie, spawnPosition, Quaternion.identity);
             }
             else
             {

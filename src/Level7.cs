@@ -41,7 +41,7 @@ public class Level7 : MonoBehaviour {
 	
 	}
 
-    void CreateAnimals(int currLevel)
+    void CreateAnimals(int count)
     {
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[0]].transform.position, allPos[arr[0]].transform.rotation);
 
@@ -51,10 +51,10 @@ public class Level7 : MonoBehaviour {
 
         Instantiate(zombie[Random.Range(0, zombie.Length)], allPos[arr[3]].transform.position, allPos[arr[3]].transform.rotation);
     }
-    void AssignValuesInArray(int levelNumber)
+    void AssignValuesInArray(int count)
     {
         int newVal;
-        for (int i = 0; i < levelNumber; i++)
+        for (int i = 0; i < count; i++)
         {
             bool isUsed;
             do
@@ -84,9 +84,9 @@ public class Level7 : MonoBehaviour {
     /// </summary>
     void GenerateZombies()
     {
-        GameObject[] enemyy = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        if (enemyy.Length < 4 && noOfzombiegen < 5)
+        if (enemies.Length < 4 && noOfzombiegen < 5)
         {
             noOfzombiegen++;
             // Index range 0..3 of arr, identity rotation.

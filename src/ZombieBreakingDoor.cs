@@ -13,7 +13,7 @@ public class ZombieBreakingDoor : MonoBehaviour
     public string eatingAnimationName;
     public float miniMumattackDistance;
     private GameObject lvlHandler;
-    private GameObject targetTag;
+    private GameObject target;
     private DoorScript targetHealthObj;
     private float healthDecreaseRatioTime;
     private int selectedIdleAnimationNum;
@@ -36,16 +36,16 @@ public class ZombieBreakingDoor : MonoBehaviour
         lvlHandler = GameObject.Find("LevelHandler");
         scoreObj = lvlHandler.GetComponent<ScoreScript>();
 		// The first object tagged lock is the target and must carry a DoorScript.
-		targetTag = GameObject.FindGameObjectWithTag("lock");
-		targetHealthObj = targetTag.GetComponent<DoorScript>();
-		agent.transform.LookAt(targetTag.transform.position);
-        agent.destination = targetTag.transform.position;
+		target = GameObject.FindGameObjectWithTag("lock");
+		targetHealthObj = target.GetComponent<DoorScript>();
+		agent.transform.LookAt(target.transform.position);
+        agent.destination = target.transform.position;
     }
 
     void Update()
     {
 		// Outside alertDistance the zombie stops and plays its randomly chosen idle animation.
-		float distanceToLock = Vector3.Distance(transform.position,targetTag.transform.position) ;
+		float distanceToLock = Vector3.Distance(transform.position,target.transform.position) ;
 		if (distanceToLock <= alertDistance)
         {
             if (isGameStart)
@@ -103,6 +103,6 @@ public class ZombieBreakingDoor : MonoBehaviour
 
     private void FollowPlayerr()
     {
-        agent.destination = targetTag.transform.position;
+        agent.destination = target.transform.position;
     }
 }

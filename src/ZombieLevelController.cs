@@ -34,7 +34,7 @@ public class ZombieLevelController : MonoBehaviour {
 	
 	}
 
-	void CreateAnimals(int currLevel){
+	void CreateAnimals(int count){
 		Instantiate (zombie[Random.Range(0,zombie.Length)], allPos [arr [0]].transform.position, allPos [arr [0]].transform.rotation);
 		Instantiate (zombie[Random.Range(0,zombie.Length)], allPos [arr [1]].transform.position, allPos [arr [1]].transform.rotation);
 		Instantiate (zombie[Random.Range(0,zombie.Length)], allPos [arr [2]].transform.position, allPos [arr [2]].transform.rotation);
@@ -42,12 +42,12 @@ public class ZombieLevelController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fills the first levelNumber slots of arr with distinct spawn indices, redrawing whenever a
+	/// Fills the first count slots of arr with distinct spawn indices, redrawing whenever a
 	/// value already appears in the slots filled so far.
 	/// </summary>
-	void AssignValuesInArray(int levelNumber){
+	void AssignValuesInArray(int count){
 		int j;
-		for (int i = 0; i < levelNumber;){
+		for (int i = 0; i < count;){
 			// Integer Random.Range excludes the maximum, so j is 0 to 7.
 			j = Random.Range (0, 8);
 			bool matched = false;
@@ -69,8 +69,8 @@ public class ZombieLevelController : MonoBehaviour {
 	/// the initial four.
 	/// </summary>
 	void GenerateZombies(){
-		GameObject[] randomEnemy = GameObject.FindGameObjectsWithTag ("Enemy");
-		if(randomEnemy.Length<5 && noOfzombiegen<6){
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+		if(enemies.Length<5 && noOfzombiegen<6){
 			noOfzombiegen++;
 			// The integer bound arr.Length-1 is exclusive, so only arr[0] to arr[3] are picked.
 			Instantiate (zombie[Random.Range(0,zombie.Length)], allPos [arr [Random.Range(0,arr.Length-1)]].transform.position, Quaternion.identity);
