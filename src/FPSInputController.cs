@@ -17,17 +17,17 @@ public class FPSInputController : MonoBehaviour
     public float TouchSensMult = 0.02f;
     public GameObject hand;
     public GameObject aimText;
-    private bool isTutotrialNeedToBeEnded;
+    private bool isTutorialEnded;
 
     // Use this for initialization
     void Start()
     {
-        isTutotrialNeedToBeEnded = false;
+        isTutorialEnded = false;
         // Smoothing and decay in FPSController are per frame, so their pace depends on this rate.
         Application.targetFrameRate = 60;
-        // Called by name; renaming TutrialEnd without updating this string silently stops the
+        // Called by name; renaming TutorialEnd without updating this string silently stops the
         // tutorial from ending.
-        Invoke("TutrialEnd", 8f);
+        Invoke("TutorialEnd", 8f);
         touchAim.ButtonArea.x = 0;
         touchAim.ButtonArea.y = 0;
         // Top 1/2.2 of the screen, about 491 px of a 1080 px height. The tutorial box in OnGUI
@@ -41,9 +41,9 @@ public class FPSInputController : MonoBehaviour
         FPSmotor = GetComponent<FPSController>();
     }
 
-    void TutrialEnd()
+    void TutorialEnd()
     {
-        isTutotrialNeedToBeEnded = true;
+        isTutorialEnded = true;
         hand.SetActive(false);
         aimText.SetActive(false);
     }
@@ -73,7 +73,7 @@ public class FPSInputController : MonoBehaviour
     {
 
         touchAim.Draw();
-        if (isTutotrialNeedToBeEnded == false)
+        if (isTutorialEnded == false)
         {
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height / 2.2f), string.Empty);
         }
