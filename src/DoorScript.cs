@@ -32,10 +32,9 @@ public class DoorScript : MonoBehaviour
 	void openTheDoorNow()
     {
 		// Every object tagged Door needs a doorOpeningScript, or this throws.
-		GameObject[] getAllDoors = GameObject.FindGameObjectsWithTag("Door");
-		foreach(GameObject doors in getAllDoors)
+		foreach(GameObject door in GameObject.FindGameObjectsWithTag("Door"))
         {
-			doors.GetComponent<doorOpeningScript>().enabled = true;
+			door.GetComponent<doorOpeningScript>().enabled = true;
         }
     }
 }

@@ -85,9 +85,7 @@ public class Level6 : MonoBehaviour {
         {
             noOfzombiegen++;
             // Gives 2..5, so a flying zombie appears on 1 tick in 4.
-            int ee = Random.Range(2, 6);
-
-            if (ee == 3)
+            if (Random.Range(2, 6) == 3)
             {
                 Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
                 Instantiate(flyZombie, spawnPosition, Quaternion.identity);

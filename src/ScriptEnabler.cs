@@ -33,8 +33,7 @@ public class ScriptEnabler : MonoBehaviour
         selectedLevelNo = PlayerPrefs.GetInt("SelectedLevel",1);
         EnableAppropriateScript(selectedLevelNo);
 
-        float val = PlayerPrefs.GetFloat("SoundValue", 1);
-        AudioListener.volume = val;
+        AudioListener.volume = PlayerPrefs.GetFloat("SoundValue", 1);
     }
 
     /// <summary>

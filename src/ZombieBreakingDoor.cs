@@ -31,8 +31,7 @@ public class ZombieBreakingDoor : MonoBehaviour
         // Attacks start only after 2 scaled seconds; the destination is refreshed every second.
         Invoke("GameStarter", 2);
         InvokeRepeating("FollowPlayerr", 1, 1);
-        Animation anim = GetComponent<Animation>();
-        anim[walkAnimationName].speed = startingAnimationSpeed;
+        GetComponent<Animation>()[walkAnimationName].speed = startingAnimationSpeed;
         lvlHandler = GameObject.Find("LevelHandler");
         scoreObj = lvlHandler.GetComponent<ScoreScript>();
 		// The first object tagged lock is the target and must carry a DoorScript.

@@ -32,8 +32,7 @@ public class ZombieChasingCivilian : MonoBehaviour
         // Polls civilians every second; the switch to the player happens inside FollowCivilian.
         InvokeRepeating("FollowCivilian", 1, 1);
 
-        Animation anim = GetComponent<Animation>();
-        anim[runAnimationName].speed = startingAnimationSpeed;
+        GetComponent<Animation>()[runAnimationName].speed = startingAnimationSpeed;
         lvlHandler = GameObject.Find("LevelHandler");
         scoreObj = lvlHandler.GetComponent<ScoreScript>();
         // Needs an object named LevelHandler carrying ButtonClicks and ScoreScript.
