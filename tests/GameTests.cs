@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, then the rules the jobs rest on, all driven as the example drives the game:
-/// its scene loaded through the engine stand-in, typed commands clicking buttons and setting touches.
+/// Plays the game as the example does: its scene loaded through the engine stand-in, typed
+/// commands clicking buttons and setting touches.
 /// </summary>
 public class GameTests
 {
