@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class Level3 : MonoBehaviour {
-    Color n_Col;
 
     public Material[] allSkyBox;
 
@@ -33,8 +32,7 @@ public class Level3 : MonoBehaviour {
         player.transform.rotation = newPosition.transform.rotation;
 
         // Dark ambient light overrides the scene setting.
-        n_Col = new Color32(23, 22, 21, 255);
-        RenderSettings.ambientLight = n_Col;
+        RenderSettings.ambientLight = new Color32(23, 22, 21, 255);
 
         // The int overload excludes the max; allSkyBox must not be empty.
         RenderSettings.skybox = allSkyBox[Random.Range(0, allSkyBox.Length)];
