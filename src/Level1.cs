@@ -11,14 +11,14 @@ public class Level1 : MonoBehaviour {
     GameObject[] allPos;
     int[] arr;
     GameObject lvlHandler;
-    GameObject playerr;
+    GameObject myPlayer;
 	// Use this for initialization
 	void Start () {
 
 
 
         lvlHandler = GameObject.Find("LevelHandler");
-        playerr = lvlHandler.GetComponent<ButtonClicks>().player;
+        myPlayer = lvlHandler.GetComponent<ButtonClicks>().player;
         levelData.SetActive(true);
         SpecialZombie.SetActive(true);
         civilian.SetActive(true);
@@ -32,7 +32,7 @@ public class Level1 : MonoBehaviour {
 
         // activate flying enemy here
 
-        Invoke("Flyy", 15f);
+        Invoke("GenerateFlyingZombie", 15f);
 	}
 	
 	// Update is called once per frame
@@ -90,11 +90,11 @@ public class Level1 : MonoBehaviour {
     /// <summary>
     /// Runs once, 15 s after Start.
     /// </summary>
-    void Flyy()
+    void GenerateFlyingZombie()
     {
         // 2 units along world x and 1 along world z from the player, at an integer height of
         // 3..12.
-        Vector3 spawnPosition = new Vector3(playerr.transform.position.x+2, Random.Range(3, 13), playerr.transform.position.z + 1);
+        Vector3 spawnPosition = new Vector3(myPlayer.transform.position.x+2, Random.Range(3, 13), myPlayer.transform.position.z + 1);
         // Needs at least six prefabs in zombie.
         Instantiate(zombie[5], spawnPosition, Quaternion.identity);
     }

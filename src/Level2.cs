@@ -5,7 +5,7 @@ public class Level2 : MonoBehaviour {
 
     public Transform newPosition;
     /// <summary>
-    /// Assigned in the inspector, separate from playerr, which is found through LevelHandler.
+    /// Assigned in the inspector, separate from myPlayer, which is found through LevelHandler.
     /// </summary>
     public Transform player;
     public GameObject levelData;
@@ -16,7 +16,7 @@ public class Level2 : MonoBehaviour {
     public GameObject car;
     public GameObject slander;
     GameObject lvlHandler;
-    GameObject playerr;
+    GameObject myPlayer;
     int noOfFlyEnemyGenerated;
     // Use this for initialization
     void Start () {
@@ -26,7 +26,7 @@ public class Level2 : MonoBehaviour {
         player.position = newPosition.position;
         player.rotation = newPosition.rotation; 
         lvlHandler = GameObject.Find("LevelHandler");
-        playerr = lvlHandler.GetComponent<ButtonClicks>().player;
+        myPlayer = lvlHandler.GetComponent<ButtonClicks>().player;
         levelData.SetActive(true);
         allPos = GameObject.FindGameObjectsWithTag("genPos");
         arr = new int[4];
@@ -35,7 +35,7 @@ public class Level2 : MonoBehaviour {
         CreateAnimals(4);
         // First call at 7 s, then every 4 s, so the counter reset on the next line still comes
         // first.
-        InvokeRepeating("Flyy", 7, 4);
+        InvokeRepeating("GenerateFlyingZombie", 7, 4);
         noOfFlyEnemyGenerated = 0;
         car.SetActive(true);
         slander.SetActive(true);
@@ -90,7 +90,7 @@ public class Level2 : MonoBehaviour {
     }
 
 
-    void Flyy()
+    void GenerateFlyingZombie()
     {
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
@@ -100,7 +100,7 @@ public class Level2 : MonoBehaviour {
         {
             noOfFlyEnemyGenerated++;
             // Offset along world x and z from the player, height 3..12.
-            Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
+            Vector3 spawnPosition = new Vector3(myPlayer.transform.position.x + 2, Random.Range(3, 13), myPlayer.transform.position.z + 1);
             Instantiate(flyZombie, spawnPosition, Quaternion.identity);
         }
     }

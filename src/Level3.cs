@@ -22,7 +22,7 @@ public class Level3 : MonoBehaviour {
 
     /// <summary>
     /// Runs on every enable, before Start, so each enable spawns a new batch and adds another
-    /// repeating Flyy.
+    /// repeating GenerateFlyingZombie.
     /// </summary>
     void OnEnable()
     {
@@ -51,7 +51,7 @@ public class Level3 : MonoBehaviour {
 
         // activate flying enemy here
 
-        InvokeRepeating("Flyy", 7, 4);
+        InvokeRepeating("GenerateFlyingZombie", 7, 4);
     }
 
     // Update is called once per frame
@@ -101,7 +101,7 @@ public class Level3 : MonoBehaviour {
     }
 
 
-    void Flyy()
+    void GenerateFlyingZombie()
     {
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 

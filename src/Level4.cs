@@ -10,13 +10,13 @@ public class Level4 : MonoBehaviour {
     GameObject[] allPos;
     int[] arr;
     GameObject lvlHandler;
-    GameObject playerr;
+    GameObject myPlayer;
     int noOfzombiegen;
 	// Use this for initialization
 	void Start () {
         noOfzombiegen = 0;
         lvlHandler = GameObject.Find("LevelHandler");
-        playerr = lvlHandler.GetComponent<ButtonClicks>().player;
+        myPlayer = lvlHandler.GetComponent<ButtonClicks>().player;
         levelData.SetActive(true);
         allPos = GameObject.FindGameObjectsWithTag("genPos");
         // Six distinct points from 0..6 need seven genPos objects.
@@ -27,10 +27,10 @@ public class Level4 : MonoBehaviour {
 
         // activate flying enemy here
 
-        InvokeRepeating("Flyy", 10, 6);
-        // Moved after the initial spawns; Flyy reads the new position from 10 s on.
-        playerr.transform.position = newPosition.transform.position;
-        playerr.transform.rotation = newPosition.transform.rotation;
+        InvokeRepeating("GenerateFlyingZombie", 10, 6);
+        // Moved after the initial spawns; GenerateFlyingZombie reads the new position from 10 s on.
+        myPlayer.transform.position = newPosition.transform.position;
+        myPlayer.transform.rotation = newPosition.transform.rotation;
 
         // The int overload excludes the max; allSkyBox must not be empty.
         RenderSettings.skybox = allSkyBox[Random.Range(0, allSkyBox.Length)];
@@ -43,7 +43,7 @@ public class Level4 : MonoBehaviour {
 
     /// <summary>
     /// Fixed layout: the civilian at the second point and zombie[1]..zombie[5] elsewhere; zombie[0]
-    /// is left for Flyy. Needs six prefabs.
+    /// is left for GenerateFlyingZombie. Needs six prefabs.
     /// </summary>
     void CreateAnimals(int count)
     {
@@ -88,7 +88,7 @@ public class Level4 : MonoBehaviour {
     }
 
 
-    void Flyy()
+    void GenerateFlyingZombie()
     {
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
@@ -96,7 +96,7 @@ public class Level4 : MonoBehaviour {
         if (enemies.Length < 3 && noOfzombiegen<4)
         {
             noOfzombiegen++;
-            Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
+            Vector3 spawnPosition = new Vector3(myPlayer.transform.position.x + 2, Random.Range(3, 13), myPlayer.transform.position.z + 1);
             Instantiate(zombie[0], spawnPosition, Quaternion.identity);
         }
     }

@@ -9,18 +9,18 @@ public class Level5 : MonoBehaviour {
     GameObject[] allPos;
     int[] arr;
     GameObject lvlHandler;
-    GameObject playerr;
+    GameObject myPlayer;
     int noOfzombiegen;
 	// Use this for initialization
 	void Start () {
         noOfzombiegen = 0;
         lvlHandler = GameObject.Find("LevelHandler");
-        playerr = lvlHandler.GetComponent<ButtonClicks>().player;
+        myPlayer = lvlHandler.GetComponent<ButtonClicks>().player;
         levelData.SetActive(true);
 
 
-        playerr.transform.position = newPosition.transform.position;
-        playerr.transform.rotation = newPosition.transform.rotation;
+        myPlayer.transform.position = newPosition.transform.position;
+        myPlayer.transform.rotation = newPosition.transform.rotation;
 
         allPos = GameObject.FindGameObjectsWithTag("genPos");
         // Five distinct points from 0..5; CreateAnimals uses the first four.

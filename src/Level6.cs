@@ -8,18 +8,18 @@ public class Level6 : MonoBehaviour {
     GameObject[] allPos;
     int[] arr;
     GameObject lvlHandler;
-    GameObject playerr;
+    GameObject myPlayer;
     int noOfzombiegen;
     // Use this for initialization
     void Start () {
         noOfzombiegen = 0;
         lvlHandler = GameObject.Find("LevelHandler");
-        playerr = lvlHandler.GetComponent<ButtonClicks>().player;
+        myPlayer = lvlHandler.GetComponent<ButtonClicks>().player;
         levelData.SetActive(true);
 
 
-        playerr.transform.position = newPosition.transform.position;
-        playerr.transform.rotation = newPosition.transform.rotation;
+        myPlayer.transform.position = newPosition.transform.position;
+        myPlayer.transform.rotation = newPosition.transform.rotation;
 
         allPos = GameObject.FindGameObjectsWithTag("genPos");
         // Five distinct points from 0..5 need six genPos objects.
@@ -87,7 +87,7 @@ public class Level6 : MonoBehaviour {
             // Gives 2..5, so a flying zombie appears on 1 tick in 4.
             if (Random.Range(2, 6) == 3)
             {
-                Vector3 spawnPosition = new Vector3(playerr.transform.position.x + 2, Random.Range(3, 13), playerr.transform.position.z + 1);
+                Vector3 spawnPosition = new Vector3(myPlayer.transform.position.x + 2, Random.Range(3, 13), myPlayer.transform.position.z + 1);
                 Instantiate(flyZombie, spawnPosition, Quaternion.identity);
             }
             else

@@ -8,7 +8,7 @@ public class ScriptEnabler : MonoBehaviour
     private int selectedLevelNo;
     bool isScriptEnable;
     GameObject lvlHandler;
-    GameObject HudPanell;
+    GameObject HudPanel;
     public string[] allMissionStatments;
     public Text missionText;
     // Use this for initialization
@@ -26,7 +26,7 @@ public class ScriptEnabler : MonoBehaviour
     {
         // Requires an active object named LevelHandler carrying ButtonClicks.
         lvlHandler = GameObject.Find("LevelHandler");
-        HudPanell = lvlHandler.GetComponent<ButtonClicks>().HudPanel;
+        HudPanel = lvlHandler.GetComponent<ButtonClicks>().HudPanel;
         isScriptEnable = true;
         // Level numbers are 1-based with default 1. Both arrays are indexed with lvlNumber - 1 and
         // need one entry per level in the same order.

@@ -30,7 +30,7 @@ public class ZombieBreakingDoor : MonoBehaviour
         isGameStart = false;
         // Attacks start only after 2 scaled seconds; the destination is refreshed every second.
         Invoke("GameStarter", 2);
-        InvokeRepeating("FollowPlayerr", 1, 1);
+        InvokeRepeating("FollowTarget", 1, 1);
         GetComponent<Animation>()[walkAnimationName].speed = startingAnimationSpeed;
         lvlHandler = GameObject.Find("LevelHandler");
         scoreObj = lvlHandler.GetComponent<ScoreScript>();
@@ -100,7 +100,7 @@ public class ZombieBreakingDoor : MonoBehaviour
         isGameStart = true;
     }
 
-    private void FollowPlayerr()
+    private void FollowTarget()
     {
         agent.destination = target.transform.position;
     }

@@ -64,7 +64,7 @@ public class ZombieChasingCivilian : MonoBehaviour
         isGameStart = true;
     }
 
-    private void FollowPlayerr()
+    private void FollowPlayer()
     {
         agent.destination = myPlayer.transform.position;
     }
@@ -84,7 +84,7 @@ public class ZombieChasingCivilian : MonoBehaviour
             isCivilianDied = true;
             CancelInvoke("FollowCivilian");
             // The switch is one-way; the zombie never goes back to chasing civilians.
-            InvokeRepeating("FollowPlayerr", 1, 1);
+            InvokeRepeating("FollowPlayer", 1, 1);
         }
     }
 

@@ -9,17 +9,17 @@ public class ZombieLevelController : MonoBehaviour {
 	public GameObject CarPrefab;
 	public GameObject CarPrefabAlt;
 	GameObject lvlHandler;
-	GameObject playerr;
+	GameObject myPlayer;
 	int noOfzombiegen=0;
 
 	// Use this for initialization
 	void Start () {
 		noOfzombiegen=0;
 		lvlHandler = GameObject.Find ("LevelHandler");
-		playerr = lvlHandler.GetComponent<ButtonClicks> ().player;
+		myPlayer = lvlHandler.GetComponent<ButtonClicks> ().player;
 		levelData.SetActive(true);
-		playerr.transform.position = newPosition.transform.position;
-		playerr.transform.rotation = newPosition.transform.rotation;
+		myPlayer.transform.position = newPosition.transform.position;
+		myPlayer.transform.rotation = newPosition.transform.rotation;
 		// Spawn points are indexed up to 7 below, so the scene needs at least eight objects tagged
 		// "genPos".
 		allPos = GameObject.FindGameObjectsWithTag ("genPos");
